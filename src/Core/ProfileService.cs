@@ -1,0 +1,151 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.IO;
+using PrineVik.Core;
+using Wisdor.Profile;
+
+
+namespace PrineVik.Core
+{
+    public class ProfileService
+    {
+        public const string FILE_NAME = "PrineVik.xml";
+
+        private static readonly string PROFILE_FILE;
+
+        private static Profile profile;
+
+        /// <summary>
+        /// Reference to the described profile
+        /// </summary>
+        public static Profile NOProfile
+        {
+            get
+            {
+                return profile;
+            }
+        }
+
+        /// <summary>
+        /// Runs once, before any static member is used, so every member shares the one profile
+        /// built on the application file path.
+        /// </summary>
+        static ProfileService()
+        {
+            PROFILE_FILE = IOUtility.GetApplicationFilePath(FILE_NAME);
+            profile = new Xml(PROFILE_FILE);
+        }
+
+        public static void DataSet()
+        {
+            NOProfile.GetDataSet();
+        }
+
+        public static void ClearCache()
+        {
+            NOProfile.ClearCache();
+        }
+
+        /// <summary>
+        /// Checks the file on disk, because the profile object is created in the static constructor
+        /// whether or not the file exists.
+        /// </summary>
+        public static bool HasProfile()
+        {
+            return File.Exists(IOUtility.GetApplicationFilePath(FILE_NAME));
+        }
+
+        /// <summary>
+        /// The transaction calls go to the same shared profile that every other member here reads
+        /// and writes.
+        /// </summary>
+        public static void BeginTransaction()
+        {
+            NOProfile.BeginTransaction();
+        }
+
+        public static void CommitTransaction()
+        {
+            NOProfile.CommitTransaction();
+        }
+
+        public static void RollbackTransaction()
+        {
+            NOProfile.RollbackTransaction();
+        }
+        /// <summary>
+        /// Unlike the other members this one is not static, so it needs a ProfileService instance.
+        /// </summary>
+        public void RemoveEntry(string section, string entry)
+        {
+            NOProfile.RemoveEntry(section, entry);
+        }
+
+        public static void RemoveSection(string section)
+        {
+            NOProfile.RemoveSection(section);
+        }
+
+        public static object GetValue(string section, string entry)
+        {
+            return NOProfile.GetValue(section, entry);
+        }
+
+        /// <summary>
+        /// Each typed overload forwards to the profile overload of the same type, so the type of
+        /// defaultValue picks the return type.
+        /// </summary>
+        public static bool GetValue(string section, string entry, bool defaultValue)
+        {
+            return NOProfile.GetValue(section, entry, defaultValue);
+        }
+        public static DateTime GetValue(string section, string entry, DateTime defaultValue)
+        {
+            return NOProfile.GetValue(section, entry, defaultValue);
+        }
+
+        public static decimal GetValue(string section, string entry, decimal defaultValue)
+        {
+            return NOProfile.GetValue(section, entry, defaultValue);
+        }
+
+        public static double GetValue(string section, string entry, double defaultValue)
+        {
+            return NOProfile.GetValue(section, entry, defaultValue);
+        }
+
+        public static int GetValue(string section, string entry, int defaultValue)
+        {
+            return NOProfile.GetValue(section, entry, defaultValue);
+        }
+        public static short GetValue(string section, string entry, Int16 defaultValue)
+        {
+            return NOProfile.GetValue(section, entry, defaultValue);
+        }
+
+        public static string GetValue(string section, string entry, string defaultValue)
+        {
+            return NOProfile.GetValue(section, entry, defaultValue);
+        }
+
+        public static void SetValue(string section, string entry, object value)
+        {
+            NOProfile.SetValue(section, entry, value);
+        }
+
+        public static void SetValueForcibly(string section, string entry, object value)
+        {
+            NOProfile.SetValueForcibly(section, entry, value);
+        }
+
+        public static bool HasEntry(string section, string entry)
+        {
+            return NOProfile.HasEntry(section, entry);
+        }
+
+        public static bool HasSection(string section)
+        {
+            return NOProfile.HasSection(section);
+        }
+    }
+}
