@@ -77,8 +77,8 @@ namespace PrineVik.Data
         public PluModels()
         {
             tableName = TABLE_NAME;
-            primaryKey = ID_FIELD;
-            primaryKeys = new string[] { ID_FIELD};
+            primaryKey = RelationModels.PLUID_FIELD;
+            primaryKeys = new string[] { RelationModels.PLUID_FIELD };
         }
 
         public override DataTable Query()
@@ -103,9 +103,7 @@ namespace PrineVik.Data
             {
                 DataTable dt = null;
                 dt = DataAccessService.ExecuteDataTable(sql);
-                // The key set in the constructor names ID, which this query renames to PluID, so
-                // data.Columns returns null and setting PrimaryKey throws; the error is logged and
-                // null returned.
+                // The query renames ID to PluID, so the key set in the constructor names PluID.
                 CreatePrimaryKey(dt);
                 return dt;
             }

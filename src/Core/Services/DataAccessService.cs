@@ -93,7 +93,7 @@ namespace PrineVik.Core.Services
             // Dereferences dataLayer, so this throws until Initialize has created it.
             get
             {
-                return dataLayer.DatabaseType;
+                return (DBTypes)dataLayer.DatabaseType;
             }
         }
 
@@ -113,7 +113,7 @@ namespace PrineVik.Core.Services
             bool isConnected = false;
             try
             {
-                DatabaseTypes dbType = databaseType;
+                DatabaseTypes dbType = (DatabaseTypes)databaseType;
                 dataLayer = DataLayer.GetInstance(dbType, connectionString);
                 // The string is stored only if Open returns, even when Open returns false. If Open
                 // throws, the string is not stored, but dataLayer still holds the new instance.
