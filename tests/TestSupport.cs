@@ -38,16 +38,15 @@ namespace HotKeyEditor.Tests
                 Run(() => CallOn(typeof(HotKeyMain).Assembly.GetType("PrineVik.Program"), null, "InitialAppliction"));
             }
             Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            queue.Add(() =>
             {
-                queue.Add(() =>
-                {
-                    try { body(); }
-                    catch (Exception ex) { error = ex; }
-                    finally { done.Set(); }
-                });
-                done.Wait();
-            }
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+                finally { done.Set(); }
+            });
+            // A dialog left unanswered would wait for ever.
+            if (!done.Wait(TimeSpan.FromSeconds(60))) throw new TimeoutException("the UI thread is stuck");
             if (error != null) throw new Exception(error.Message, error);
         }
 
@@ -123,6 +122,54 @@ namespace HotKeyEditor.Tests
         public static DataTable Query(string sql)
         {
             return DataAccessService.ExecuteDataTable(sql);
+        }
+    }
+}
+
+namespace HotKeyEditor.Tests
+{
+    using System.Collections.Generic;
+    using System.Drawing;
+    using Wisdor.Windows.Controls.ItemView;
+
+    /// <summary>
+    /// The mouse on a hotkey grid: press on one cell, release over a point of the grid.
+    /// </summary>
+    public static class Mouse
+    {
+        public static void Release(Control control, Point point)
+        {
+            Ui.CallOn(typeof(Control), control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+        }
+
+        public static void ClickCell(ItemContainerView view, int index)
+        {
+            Release(view[index], new Point(2, 2));
+        }
+
+        public static void Drag(ItemContainerView view, int from, int to)
+        {
+            ItemView source = view[from];
+            Point target = view[to].Location;
+            Release(source, new Point(target.X - source.Left + 2, target.Y - source.Top + 2));
+        }
+
+        /// <summary>
+        /// Clicks the Next (down) or Prior (up) page button in the grid's right-hand strip.
+        /// </summary>
+        public static void Page(ItemContainerView view, bool next)
+        {
+            Release(view, new Point(view.Width - 20, next ? view.Height - 20 : 20));
+        }
+    }
+
+    public class RecordingMessageBoxService : MessageBoxService
+    {
+        public readonly List<string> Messages = new List<string>();
+
+        public override void Show(string message)
+        {
+            Messages.Add(message);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Wisdor.Windows.Controls.ItemView
             base.OnMouseUp(e);
             ItemContainerView container = Container;
             if (container == null) return;
-            ItemView target = container.GetChildAtPoint(container.PointToClient(PointToScreen(e.Location))) as ItemView;
+            ItemView target = container.GetChildAtPoint(new Point(Left + e.X, Top + e.Y)) as ItemView;
             if (container.IsDesignMode && target != null && target != this && !string.IsNullOrEmpty(Code))
                 container.MoveItem(this, target);
             else if (target == this)
