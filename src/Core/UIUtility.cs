@@ -559,9 +559,9 @@ namespace PrineVik.Core
 			//列头部高度
 			dataGrid.ColumnHeadersHeight = 19;
 			//列头部背景颜色
-			dataGrid.ColumnHeadersBackColor = Color.Black;
+			dataGrid.ColumnHeadersBackColor = ThemeService.Theme.Grid.GridHeaderBackColor;
 			//列头部前景颜色
-			dataGrid.ColumnHeadersForeColor = Color.Black;
+			dataGrid.ColumnHeadersForeColor = ThemeService.Theme.Grid.GridHeaderForeColor;
 			//列头部字体
 			dataGrid.ColumnHeadersFont = new Font("Arial", 9, FontStyle.Bold);
 			//行头部背景颜色

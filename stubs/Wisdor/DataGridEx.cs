@@ -99,10 +99,12 @@ namespace Wisdor.Windows.Controls
         /// </summary>
         protected virtual void Paint(Graphics g, Rectangle bounds, string text, int rowNum)
         {
+            // An empty selection colour means the system's highlight.
             bool selected = Owner != null && Owner.CurrentRowIndex == rowNum;
-            Color back = selected && !Owner.SelectionBackColor.IsEmpty ? Owner.SelectionBackColor
-                : rowNum % 2 == 0 ? BackColor : AlternatingBackColor;
-            Color fore = selected ? Owner.SelectionForeColor : ForeColor;
+            bool systemColors = selected && Owner.SelectionBackColor.IsEmpty;
+            Color back = !selected ? (rowNum % 2 == 0 ? BackColor : AlternatingBackColor)
+                : systemColors ? SystemColors.Highlight : Owner.SelectionBackColor;
+            Color fore = !selected ? ForeColor : systemColors ? SystemColors.HighlightText : Owner.SelectionForeColor;
             using (SolidBrush brush = new SolidBrush(back))
                 g.FillRectangle(brush, bounds);
             Rectangle textBounds = bounds;
