@@ -64,8 +64,9 @@ namespace HotKeyEditor.Tests
             {
                 ProfileService.BeginTransaction();
                 ProfileService.SetValue(SECTION, "Kept", 1);
-                Assert.DoesNotContain(SECTION, File.ReadAllText(ProfileFile));
+                bool writtenBeforeCommit = File.Exists(ProfileFile) && File.ReadAllText(ProfileFile).Contains(SECTION);
                 ProfileService.CommitTransaction();
+                Assert.False(writtenBeforeCommit);
                 Assert.Contains(SECTION, File.ReadAllText(ProfileFile));
 
                 ProfileService.BeginTransaction();
