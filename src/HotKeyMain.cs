@@ -624,6 +624,13 @@ namespace PrineVik
                 // Passing true makes ToTable keep only distinct rows over these columns, and the
                 // copy leaves pluData unchanged.
                 DataTable PluData = pluData.DefaultView.ToTable(true, columns);
+                // pluData holds the positions of the last query; keys moved, rearranged or cleared
+                // since then hold their positions in relationData, so those are taken from it.
+                foreach (DataRow dr in PluData.Rows)
+                {
+                    DataRow relation = relationData.Rows.Find(dr["PluID"]);
+                    if (relation != null) dr["Position1"] = relation["Position1"] == DBNull.Value ? 0 : relation["Position1"];
+                }
 
                 PluHotkeyView.ResetDesignItems(string.Empty);
 

@@ -121,6 +121,18 @@ namespace HotKeyEditor.Tests
         }
 
         [Fact]
+        public void GeneratePluHotkeyKeepsKeysWhereTheyWereMoved()
+        {
+            WithMain((main, groups, plus) =>
+            {
+                Mouse.Drag(plus, 0, 5);
+                Press(main, "btnGeneralAllPlu");
+                Assert.Equal("101@6 102@3 103@1 201@1", Positions(Ui.Field<DataTable>(main, "relationData"), "PluID", "Position1"));
+                Assert.Equal("101", plus[5].Code);
+            }, Ui.TWO_GROUPS, FOUR_PLUS, "insert into CurCommTb_Relation values(101,1,1,0,1,0,''),(102,1,1,0,3,0,'')");
+        }
+
+        [Fact]
         public void DeletePluHotkeyRemovesTheSelectedKeyAndIgnoresAnEmptyCell()
         {
             WithMain((main, groups, plus) =>
