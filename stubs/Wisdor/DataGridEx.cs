@@ -18,8 +18,7 @@ namespace Wisdor.Windows.Controls
 
     public enum DataGridExColumnPosition
     {
-        Left,
-        Right
+        Left
     }
 
     public enum DataGridExCellBorderStyle

@@ -55,7 +55,6 @@ namespace Wisdor.Windows.Controls.ItemView
         public string Code { get; set; }
         public string Description { get; set; }
         public int Position { get; set; }
-        public string TypeID { get; set; }
         public bool Selected { get; set; }
 
         private ItemContainerView Container { get { return Parent as ItemContainerView; } }
@@ -208,7 +207,6 @@ namespace Wisdor.Windows.Controls.ItemView
         {
             item.Code = Field(row, ItemCodeFieldName);
             item.Description = Field(row, ItemDescriptionFieldName);
-            item.TypeID = Field(row, ItemTypeIDFieldName);
             string back = Field(row, ItemBackColorFieldName);
             string fore = Field(row, ItemForeColorFieldName);
             item.BackColor = back == null ? DefaultBackColor : Color.FromArgb(Convert.ToInt32(back));
