@@ -110,18 +110,7 @@ namespace HotKeyEditor.Tests
         }
 
         [Fact]
-        public void GeneratePluHotkeyPlacesUnplacedPlusInFreeCellsAndKeepsPlacedOnes()
-        {
-            WithMain((main, groups, plus) =>
-            {
-                Press(main, "btnGeneralAllPlu");
-                Assert.Equal("101@1 102@3 103@2 201@1", Positions(Ui.Field<DataTable>(main, "relationData"), "PluID", "Position1"));
-                Assert.Equal("103", plus[1].Code);
-            }, Ui.TWO_GROUPS, FOUR_PLUS, "insert into CurCommTb_Relation values(101,1,1,0,1,0,''),(102,1,1,0,3,0,'')");
-        }
-
-        [Fact]
-        public void GeneratePluHotkeyKeepsKeysWhereTheyWereMoved()
+        public void GeneratePluHotkeyPlacesUnplacedPlusInFreeCellsAndKeepsPlacedAndMovedOnes()
         {
             WithMain((main, groups, plus) =>
             {
