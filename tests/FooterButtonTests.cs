@@ -187,7 +187,35 @@ namespace HotKeyEditor.Tests
         }
 
         [Fact]
-        public void EnglishConfigGivesEnglishTextsAndALetterInTheColumnBoxIsRefused()
+        public void WithTheFirstGroupCellBlankThePluGridShowsBlankCellsAndTakesANewLayoutAtOnce()
+        {
+            try
+            {
+                WithMain((main, groups, plus) =>
+                {
+                    Assert.Equal(30, plus.Controls.Count);
+                    Assert.Equal(plus.ItemEmptyBackColor, plus[0].BackColor);
+                    Ui.Answer<LayoutSetting>(form =>
+                    {
+                        Ui.Field<TextBox>(form, "tbxPluRow").Text = "2";
+                        Ui.Field<TextBox>(form, "tbxPluColumn").Text = "3";
+                        Reply(true);
+                        Ui.Click(Ui.Field<ImageButton>(form, "btnSave"));
+                        Ui.Click(Ui.Field<ImageButton>(form, "btnExit"));
+                    });
+                    Press(main, "btnLayoutSetting");
+                    Assert.Equal(6, plus.Controls.Count);
+                }, "insert into GroupTbl values(1,'Drinks',1,2),(2,'Food',1,3)", Ui.THREE_PLUS, Ui.TWO_PLACED);
+            }
+            finally
+            {
+                ProfileService.RemoveSection("LayoutSetting");
+                SystemProperties.Initialize();
+            }
+        }
+
+        [Fact]
+        public void EnglishConfigGivesEnglishTextsAndALetterInTheColumnBoxGetsAWarning()
         {
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "Config.ini");
             Directory.CreateDirectory(Path.GetDirectoryName(config));

@@ -61,7 +61,6 @@ namespace HotKeyEditor.Tests
         [Fact]
         public void DraggingAGroupToAnEmptyCellMovesItAndARestartShowsIt()
         {
-            string database = null;
             WithMain((main, groups, plus) =>
             {
                 Mouse.Drag(groups, 0, 5);
@@ -76,6 +75,23 @@ namespace HotKeyEditor.Tests
                 using (HotKeyMain restarted = new HotKeyMain())
                     Assert.Equal("Drinks", Ui.Field<ItemContainerView>(restarted, "GroupHotkeyView")[5].Description);
             });
+        }
+
+        [Fact]
+        public void AfterADragTheSelectedGroupAndPluStaySelectedSoTheNextDragIsKept()
+        {
+            WithMain((main, groups, plus) =>
+            {
+                Mouse.ClickCell(groups, 1);
+                Mouse.Drag(groups, 0, 5);
+                Assert.Same(groups[1], groups.SelectedItem);
+                Assert.Equal("201", plus[0].Code);
+                Mouse.Drag(plus, 0, 3);
+                Assert.Same(plus[3], plus.SelectedItem);
+                Assert.Equal("201", plus[3].Code);
+                Ui.Call(main, "SaveData", new object[] { null });
+            }, Ui.TWO_GROUPS, Ui.THREE_PLUS, "insert into CurCommTb_Relation values(201,2,1,0,1,0,'')");
+            Assert.Equal(4L, Scalar("select Position1 from CurCommTb_Relation where PluID=201"));
         }
 
         [Fact]
@@ -106,8 +122,8 @@ namespace HotKeyEditor.Tests
                 Mouse.ClickCell(groups, 4);
                 Ui.Click(Ui.Field<ImageButton>(main, "btnSave"));
                 Assert.Single(messages.Messages);
-                Assert.Contains("1", messages.Messages[0]);
-            }, Ui.TWO_GROUPS, Ui.THREE_PLUS, "insert into CurCommTb_Relation values(101,1,1,0,1,0,''),(102,1,1,0,1,0,'')");
+                Assert.EndsWith("position 7", messages.Messages[0]);
+            }, Ui.TWO_GROUPS, Ui.THREE_PLUS, "insert into CurCommTb_Relation values(101,1,1,0,7,0,''),(102,1,1,0,7,0,'')");
             Assert.Equal(1L, Scalar("select ShowPosition from GroupTbl where ID=1"));
         }
     }

@@ -57,6 +57,11 @@ namespace Wisdor.Windows.Controls.ItemView
         public int Position { get; set; }
         public bool Selected { get; set; }
 
+        /// <summary>
+        /// False: a cell keeps the grid's colours when the form's theme is applied.
+        /// </summary>
+        public bool UseThemeStyle { get { return false; } }
+
         private ItemContainerView Container { get { return Parent as ItemContainerView; } }
 
         protected override void OnMouseUp(MouseEventArgs e)
@@ -156,7 +161,7 @@ namespace Wisdor.Windows.Controls.ItemView
 
         /// <summary>
         /// Setting it, to the same value too, asks GetItemDataEvent for the page's rows and shows
-        /// them; a page below 1 shows nothing.
+        /// them, the first cell selected; a page below 1 shows blank cells.
         /// </summary>
         public int PageIndex
         {
@@ -175,16 +180,16 @@ namespace Wisdor.Windows.Controls.ItemView
             foreach (ItemView item in items) item.Dispose();
             items.Clear();
             Controls.Clear();
+            int start = (Math.Max(pageIndex, 1) - 1) * CellCount + 1;
+            for (int i = 0; i < CellCount; i++)
+            {
+                ItemView item = new ItemView { Position = start + i, BackColor = ItemEmptyBackColor, Font = ItemFont };
+                items.Add(item);
+                Controls.Add(item);
+            }
             if (pageIndex >= 1)
             {
-                int start = (pageIndex - 1) * CellCount + 1;
                 DataRow[] rows = GetItemDataEvent == null ? null : GetItemDataEvent(start, start + CellCount - 1);
-                for (int i = 0; i < CellCount; i++)
-                {
-                    ItemView item = new ItemView { Position = start + i, BackColor = ItemEmptyBackColor, Font = ItemFont };
-                    items.Add(item);
-                    Controls.Add(item);
-                }
                 foreach (DataRow row in rows ?? new DataRow[0])
                 {
                     int position = Convert.ToInt32(row[PositionFieldName]);
@@ -244,24 +249,34 @@ namespace Wisdor.Windows.Controls.ItemView
 
         /// <summary>
         /// Moves a key onto the target cell, the key there (if any) going to the key's old place,
-        /// then shows the page again.
+        /// then shows the page again, the key selected before still selected.
         /// </summary>
         internal void MoveItem(ItemView item, ItemView target)
         {
             int from = item.Position, to = target.Position;
+            int selected = selectedItem == null ? 0 : selectedItem.Position;
+            if (selected == from) selected = to;
+            else if (selected == to && !string.IsNullOrEmpty(target.Code)) selected = from;
             if (!string.IsNullOrEmpty(target.Code) && PositionChangedEvent != null)
                 PositionChangedEvent(target, to, from);
             if (PositionChangedEvent != null)
                 PositionChangedEvent(item, from, to);
             PageIndex = pageIndex;
+            Select(items.Find(i => i.Position == selected));
         }
 
         /// <summary>
-        /// Lays the cells out in rows, the page buttons in a strip on the right.
+        /// Lays the cells out in rows, the page buttons in a strip on the right; after RowCount or
+        /// ColumnCount changed, the page is shown again in the new cells.
         /// </summary>
         public void ResizeItems()
         {
             if (RowCount <= 0 || ColumnCount <= 0) return;
+            if (items.Count != CellCount)
+            {
+                LoadPage();
+                return;
+            }
             int width = (Width - 2 * BorderWidth - PAGER_WIDTH) / ColumnCount;
             int height = (Height - 2 * BorderWidth) / RowCount;
             for (int i = 0; i < items.Count; i++)
@@ -297,7 +312,7 @@ namespace Wisdor.Windows.Controls.ItemView
                 e.Graphics.FillRectangle(prior, priorBounds);
                 e.Graphics.FillRectangle(next, nextBounds);
             }
-            ControlPaintEx.DrawText(e.Graphics, TranslateServie.GetText("PriorPage") + "\n" + pageIndex, ItemFont, Color.White, center, priorBounds);
+            ControlPaintEx.DrawText(e.Graphics, TranslateServie.GetText("PriorPage") + (pageIndex >= 1 ? "\n" + pageIndex : ""), ItemFont, Color.White, center, priorBounds);
             ControlPaintEx.DrawText(e.Graphics, TranslateServie.GetText("NextPage"), ItemFont, Color.White, center, nextBounds);
             if (BorderWidth > 0)
                 ControlPaint.DrawBorder(e.Graphics, ClientRectangle, BorderColor, BorderWidth, ButtonBorderStyle.Solid, BorderColor, BorderWidth,
