@@ -2,8 +2,9 @@
  * Stand-in for the register link TsHotkeySync.dll, a device that is not rebuilt here: a register
  * that keeps what it is sent. HotkeySync(folder) reads the d_ files the editor wrote (UTF-8 with a
  * BOM, tab separated) and answers as the register does, with the same records in u_TsData.tsk,
- * u_TsData.grp and u_options.txt: GBK text with CRLF line ends.
+ * u_TsData.grp and u_options.txt: GBK text with CRLF line ends, a character GBK lacks as '?'.
  */
+#include <errno.h>
 #include <iconv.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -24,7 +25,7 @@ static char *read_file(const char *path, size_t *length)
     return data;
 }
 
-/* Answers one file: UTF-8 to GBK, every line ended by CRLF. */
+/* Answers one file: UTF-8 to GBK, every line ended by CRLF; nothing when GBK can't be had. */
 static void answer(const char *dir, const char *sent, const char *kept)
 {
     char path[4096];
@@ -40,10 +41,18 @@ static void answer(const char *dir, const char *sent, const char *kept)
     in_left = length;
     if (length >= 3 && memcmp(data, "\xEF\xBB\xBF", 3) == 0) { in += 3; in_left -= 3; }
 
+    cd = iconv_open("GBK", "UTF-8");
+    if (cd == (iconv_t)-1) { free(data); return; }
     out_left = in_left * 2 + 1;
     gbk = out = malloc(out_left);
-    cd = iconv_open("GBK", "UTF-8");
-    iconv(cd, &in, &in_left, &out, &out_left);
+    while (in_left > 0 && iconv(cd, &in, &in_left, &out, &out_left) == (size_t)-1)
+    {
+        /* A character GBK lacks, or a broken or cut one, is skipped and answered as '?'. */
+        if (errno != EILSEQ && errno != EINVAL) break;
+        do { in++; in_left--; } while (in_left > 0 && ((unsigned char)*in & 0xC0) == 0x80);
+        *out++ = '?';
+        out_left--;
+    }
     iconv_close(cd);
 
     snprintf(path, sizeof path, "%s/%s", dir, kept);
