@@ -1,11 +1,12 @@
 using System;
 using System.IO;
+using System.Text;
 
 namespace PrineVik.Core
 {
     /// <summary>
-    /// Reads an ini file: [Section] lines, then key=value lines. A missing file, section or key
-    /// gives the default.
+    /// Reads an ini file in the system's ANSI code page, as the Win32 ini calls do: [Section]
+    /// lines, then key=value lines. A missing file, section or key gives the default.
     /// </summary>
     public class IniFile
     {
@@ -20,7 +21,7 @@ namespace PrineVik.Core
         {
             if (!File.Exists(path)) return defaultValue;
             string current = null;
-            foreach (string rawLine in File.ReadAllLines(path))
+            foreach (string rawLine in File.ReadAllLines(path, Encoding.Default))
             {
                 string line = rawLine.Trim();
                 if (line.StartsWith("[") && line.EndsWith("]"))
