@@ -120,9 +120,12 @@ namespace HotKeyEditor.Tests
         public void MultiThreadTestFinishesEveryThread()
         {
             Ui.NewDatabase();
+            int threads = System.Diagnostics.Process.GetCurrentProcess().Threads.Count;
             _Text_DataAccessService.TestMultiThread();
             DateTime end = DateTime.Now.AddSeconds(60);
-            while (Count("VersionTb") < 1000 && DateTime.Now < end)
+            // The threads go on to an update and a query after their insert; they must be done
+            // before the next test replaces the database.
+            while ((Count("VersionTb") < 1000 || System.Diagnostics.Process.GetCurrentProcess().Threads.Count > threads) && DateTime.Now < end)
                 Thread.Sleep(100);
             Assert.Equal(1000L, Count("VersionTb"));
         }

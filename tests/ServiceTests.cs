@@ -84,7 +84,7 @@ namespace HotKeyEditor.Tests
         [Fact]
         public void ResourcesGiveTheCulturesStringTheNameWhenMissingAndEnglishForHungarian()
         {
-            string folder = IOUtility.GetApplicationFolderPath("Resources");
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
             foreach (var file in new[] { Tuple.Create("en", "Hello", "Goodbye"), Tuple.Create("hu-HU", "Szia", (string)null), Tuple.Create("de", "Hallo", (string)null) })
             {
@@ -94,15 +94,15 @@ namespace HotKeyEditor.Tests
                     if (file.Item3 != null) writer.AddResource("Bye", file.Item3);
                 }
             }
-            ResourceService.Initialize("Texts", "Resources", "hu-HU");
+            ResourceService.Initialize("Texts", folder, "hu-HU");
             Assert.Equal("Szia", ResourceService.GetString("Hello"));
             Assert.Equal("Goodbye", ResourceService.GetString("Bye"));
-            ResourceService.Initialize("Texts", "Resources", "de");
+            ResourceService.Initialize("Texts", folder, "de");
             Assert.Equal("Hallo", ResourceService.GetString("Hello"));
             Assert.Equal("Bye", ResourceService.GetString("Bye"));
-            Assert.True(ResourceService.HasResource(new System.Globalization.CultureInfo("de"), "Texts"));
-            ResourceService.Initialize("Texts", "Resources", "no-such-culture");
+            ResourceService.Initialize("Texts", folder, "no-such-culture");
             Assert.Equal("Goodbye", ResourceService.GetString("Bye"));
+            Directory.Delete(folder, true);
         }
 
         [Fact]

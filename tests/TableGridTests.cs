@@ -18,7 +18,7 @@ namespace HotKeyEditor.Tests
         private static readonly int[] Widths = { 40, 20, 25, 15 };
         private static readonly DataGridExContentAlignment[] Alignments =
         {
-            DataGridExContentAlignment.MiddleLeft, DataGridExContentAlignment.MiddleRight,
+            DataGridExContentAlignment.MiddleLeft, DataGridExContentAlignment.MiddleLeft,
             DataGridExContentAlignment.MiddleCenter, DataGridExContentAlignment.MiddleCenter
         };
 

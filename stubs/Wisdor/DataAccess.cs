@@ -9,18 +9,11 @@ using System.Linq;
 namespace Wisdor.DataAccess
 {
     /// <summary>
-    /// Database kinds, with the same values as the editor's DBTypes.
+    /// Database kinds, with the same values as the editor's DBTypes; only SQLite is served.
     /// </summary>
     public enum DatabaseTypes
     {
-        None = 0,
-        MSSql = 1 << 0,
-        PostGre = 1 << 1,
-        Firebird = 1 << 2,
-        MySql = 1 << 3,
-        SQLite = 1 << 4,
-        Oracle = 1 << 5,
-        SqlServerCe = 1 << 6
+        SQLite = 1 << 4
     }
 
     public interface IDataLayer : IDisposable

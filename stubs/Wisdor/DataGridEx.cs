@@ -12,8 +12,7 @@ namespace Wisdor.Windows.Controls
     public enum DataGridExContentAlignment
     {
         MiddleLeft,
-        MiddleCenter,
-        MiddleRight
+        MiddleCenter
     }
 
     public enum DataGridExColumnPosition
@@ -23,13 +22,11 @@ namespace Wisdor.Windows.Controls
 
     public enum DataGridExCellBorderStyle
     {
-        None,
         FixedSingle
     }
 
     public enum ControlBorderStyle
     {
-        None,
         FixedSingleFlat
     }
 
@@ -117,8 +114,7 @@ namespace Wisdor.Windows.Controls
             return new StringFormat(StringFormatFlags.NoWrap)
             {
                 LineAlignment = StringAlignment.Center,
-                Alignment = alignment == DataGridExContentAlignment.MiddleLeft ? StringAlignment.Near
-                    : alignment == DataGridExContentAlignment.MiddleCenter ? StringAlignment.Center : StringAlignment.Far
+                Alignment = alignment == DataGridExContentAlignment.MiddleLeft ? StringAlignment.Near : StringAlignment.Center
             };
         }
     }
