@@ -116,6 +116,21 @@ namespace HotKeyEditor.Tests
             Assert.Equal(1L, Count("GroupTbl"));
         }
 
+        public class Priced
+        {
+            public string Name { get; set; }
+            public int? Stock { get; set; }
+        }
+
+        [Fact]
+        public void ListWithANullablePropertyBecomesATableWithNullsAsDBNull()
+        {
+            DataTable table = DBUtility.ConvertToDataTable(new List<Priced> { new Priced { Name = "Tea", Stock = 3 }, new Priced { Name = "Cola" } });
+            Assert.Equal(typeof(int), table.Columns["Stock"].DataType);
+            Assert.Equal(3, table.Rows[0]["Stock"]);
+            Assert.Equal(DBNull.Value, table.Rows[1]["Stock"]);
+        }
+
         [Fact]
         public void MultiThreadTestFinishesEveryThread()
         {

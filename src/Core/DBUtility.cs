@@ -143,10 +143,10 @@ namespace PrineVik.Core
             foreach (PropertyInfo pi in myPropertyInfo)
             {
                 // Guards against a second property with the same name, such as one hidden with new
-                // in a derived type.
+                // in a derived type. A DataColumn takes no Nullable type, so int? becomes int.
                 if (dt.Columns[pi.Name] == null)
                 {
-                    column = new DataColumn(pi.Name, pi.PropertyType);
+                    column = new DataColumn(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     dt.Columns.Add(column);
                 }
             }
@@ -165,9 +165,8 @@ namespace PrineVik.Core
                 row = dt.NewRow();
                 foreach (PropertyInfo pi in myPropertyInfo)
                 {
-                    // A null property value stored here is rejected by the DataRow, which expects
-                    // DBNull.Value for missing values.
-                    row[pi.Name] = pi.GetValue(obj, null);
+                    // The DataRow takes DBNull.Value, not null, for a missing value.
+                    row[pi.Name] = pi.GetValue(obj, null) ?? DBNull.Value;
                 }
                 dt.Rows.Add(row);
             }
@@ -194,7 +193,7 @@ namespace PrineVik.Core
                 // schema than T.
                 if (dt.Columns[name] != null)
                 {
-                    row[name] = pi.GetValue(obj, null);
+                    row[name] = pi.GetValue(obj, null) ?? DBNull.Value;
                 }
             }
 

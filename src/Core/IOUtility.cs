@@ -150,11 +150,11 @@ namespace PrineVik.Core
             {
                 byte[] imgBytesIn = new byte[fs_original.Length];
                 fs_original.Read(imgBytesIn, 0, imgBytesIn.Length);
-                using (MemoryStream ms_original = new MemoryStream(imgBytesIn))
-                {
-                    Bitmap iamge = new Bitmap(ms_original);
-                    return iamge;
-                }
+                // The stream stays open: the Bitmap reads it again when saved or when its frames
+                // are reached, and it is collected with the Bitmap.
+                MemoryStream ms_original = new MemoryStream(imgBytesIn);
+                Bitmap iamge = new Bitmap(ms_original);
+                return iamge;
             }
         }
 

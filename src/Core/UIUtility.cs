@@ -553,8 +553,8 @@ namespace PrineVik.Core
 			dataGrid.CellBorderStyle = DataGridExCellBorderStyle.FixedSingle;
 			//单元格内边距
 			dataGrid.CellPadding = new System.Windows.Forms.Padding(4, 0, 2, 0);
-			dataGrid.BackColor = System.Drawing.Color.Black;
-			dataGrid.ForeColor = System.Drawing.Color.Black;
+			dataGrid.BackColor = ThemeService.Theme.Grid.GridBackColor;
+			dataGrid.ForeColor = ThemeService.Theme.Grid.GridForeColor;
 
 			//列头部高度
 			dataGrid.ColumnHeadersHeight = 19;
@@ -565,9 +565,9 @@ namespace PrineVik.Core
 			//列头部字体
 			dataGrid.ColumnHeadersFont = new Font("Arial", 9, FontStyle.Bold);
 			//行头部背景颜色
-			dataGrid.RowHeadersBackColor = Color.Black;
+			dataGrid.RowHeadersBackColor = ThemeService.Theme.Grid.GridHeaderBackColor;
 			//行头部前景颜色
-			dataGrid.RowHeadersForeColor = Color.Black;
+			dataGrid.RowHeadersForeColor = ThemeService.Theme.Grid.GridHeaderForeColor;
 			//选中项的背景颜色
 			dataGrid.SelectionBackColor = Color.Empty;
 			//选中项的前景颜色
@@ -749,13 +749,13 @@ namespace PrineVik.Core
 
 			//列头部高度
 			dataGrid.ColumnHeadersHeight = 19;
-            ProcessColumnHeadersHeightInSmallScreen(ref dataGrid);
 			//列头部背景颜色
 			dataGrid.ColumnHeadersBackColor = ThemeService.Theme.Grid.GridHeaderBackColor;
 			//列头部前景颜色
 			dataGrid.ColumnHeadersForeColor = ThemeService.Theme.Grid.GridHeaderForeColor;
 			//列头部字体
 			dataGrid.ColumnHeadersFont = new Font("Arial", 9, System.Drawing.FontStyle.Bold);
+            ProcessColumnHeadersHeightInSmallScreen(ref dataGrid);
 			//行头部背景颜色
 			dataGrid.RowHeadersBackColor = ThemeService.Theme.Grid.GridHeaderBackColor;
 			//行头部前景颜色

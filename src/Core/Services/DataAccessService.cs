@@ -122,7 +122,7 @@ namespace PrineVik.Core.Services
             }
             catch (Exception ex)
             {
-                LogService.Error(string.Format("ConnectionString:{0},Error{1}", DataAccessService.connectionString, ex.Message));
+                LogService.Error(string.Format("ConnectionString:{0},Error{1}", connectionString, ex.Message));
             }
 
             return isConnected;

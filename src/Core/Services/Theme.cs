@@ -347,8 +347,11 @@ namespace PrineVik.Core.Services
             else if (control is FormEx)
             {
                 FormEx frm = control as FormEx;
-                // The title font size is fixed at 28 and does not follow FontSize.
+                // The title font size is fixed at 28 and does not follow FontSize. The font it
+                // replaces is released.
+                Font oldTitleFont = frm.TitleFont;
                 frm.TitleFont = new Font(control.Font.Name, 28, FontStyle.Regular);
+                if (oldTitleFont != null) oldTitleFont.Dispose();
             }
             else if (control is ProgressBarEx)
             {
@@ -425,6 +428,9 @@ namespace PrineVik.Core.Services
                     imgName = string.Format("{0}.png", buttonType);
                     break;
             }
+            // The image is read from the file of that name beside the exe; without it the button
+            // has none.
+            button.Image = IOUtility.GetStreamImageFromFile(IOUtility.GetApplicationFilePath(imgName));
 
             // The keyboard case has already cleared Text, so a keyboard button always gets the
             // Full layout.
