@@ -237,6 +237,11 @@ namespace PrineVik
             PluHotkeyView.ItemFontUnderlineFieldName = "FontUnderline";
             PluHotkeyView.ItemFontStrikeoutFieldName = "FontStrikeout";
             PluHotkeyView.IsNeedShowPrior = true;
+            // Removed first, so that a second call (after Layout Settings or a sync) does not
+            // subscribe them twice.
+            PluHotkeyView.ItemClickEvent -= new EventHandler(PluItem_Click);
+            PluHotkeyView.GetItemDataEvent -= new GetItemDataEventHandler(GetRelationData);
+            PluHotkeyView.PositionChangedEvent -= new PositionChangedEventHandler(Plu_PositionChanged);
             PluHotkeyView.ItemClickEvent += new EventHandler(PluItem_Click);
             PluHotkeyView.GetItemDataEvent += new GetItemDataEventHandler(GetRelationData);
             PluHotkeyView.PositionChangedEvent += new PositionChangedEventHandler(Plu_PositionChanged);
@@ -261,6 +266,9 @@ namespace PrineVik
             GroupHotkeyView.ItemFontItalicFieldName = "FontItalic";
             GroupHotkeyView.ItemFontUnderlineFieldName = "FontUnderline";
             GroupHotkeyView.ItemFontStrikeoutFieldName = "FontStrikeout";
+            GroupHotkeyView.ItemClickEvent -= new EventHandler(GroupItem_Click);
+            GroupHotkeyView.GetItemDataEvent -= new GetItemDataEventHandler(GetGroupData);
+            GroupHotkeyView.PositionChangedEvent -= new PositionChangedEventHandler(Group_PositionChanged);
             GroupHotkeyView.ItemClickEvent += new EventHandler(GroupItem_Click);
             GroupHotkeyView.GetItemDataEvent += new GetItemDataEventHandler(GetGroupData);
             GroupHotkeyView.PositionChangedEvent += new PositionChangedEventHandler(Group_PositionChanged);
@@ -349,9 +357,11 @@ namespace PrineVik
 
             if (string.IsNullOrEmpty(groupID)) return;
             // QuoteString prepares the code for use in a filter string. The page is then reset so
-            // the PLU view reloads from page 1 for the new group.
+            // the PLU view reloads from page 1 for the new group; stepping through page 0 makes
+            // the assignment of 1 a change even when page 1 is already shown.
             groupID = DBUtility.QuoteString(groupID);
 
+            PluHotkeyView.PageIndex = 0;
             PluHotkeyView.PageIndex = 1;
         }
         /// <summary>
@@ -375,7 +385,10 @@ namespace PrineVik
         /// <param name="e"></param>
         private void btnExit_Click(object sender, EventArgs e)
         {
-
+            // Unsaved edits are dropped and the grids show the saved layout again, so an editor
+            // opened again through GetInstance neither shows nor saves them.
+            RollBackChangedData();
+            SetViewProperty(false);
             DialogResult = DialogResult.Cancel;
             Close();
         }
@@ -400,7 +413,10 @@ namespace PrineVik
             SaveData(sender);
         }
 
-        private void SaveData(object sender)
+        /// <summary>
+        /// False when a data check fails or the save throws.
+        /// </summary>
+        private bool SaveData(object sender)
         {
             try
             {
@@ -408,20 +424,22 @@ namespace PrineVik
                 UIUtility.RefreshControl(btnSave);
                 UIUtility.Waiting();
                 // A failed check returns through finally, so the save button is enabled again.
-                if (!GroupHotkeyView.DataCheck()) return;
-                if (!PluHotkeyView.DataCheck()) return;
+                if (!GroupHotkeyView.DataCheck()) return false;
+                if (!PluHotkeyView.DataCheck()) return false;
 
-                DataProvider.RelationModels.Update(relationData);
-                DataProvider.GroupModels.Update(groupData);
+                // A saved table accepts its changes, so Exit's rollback keeps what was saved.
+                if (DataProvider.RelationModels.Update(relationData) == 1) relationData.AcceptChanges();
+                if (DataProvider.GroupModels.Update(groupData) == 1) groupData.AcceptChanges();
                 // The success dialog is shown only for a real button press. Calls with a null
                 // sender save silently.
                 if (sender != null && sender == btnSave) DialogBox.Show(SystemProperties.TranslateData["Save successfully"], SystemProperties.TranslateData["Tips"]);
-
+                return true;
             }
             catch (Exception ex)
             {
                 LogService.Error(ex.Message);
                 DialogBox.Show(ex.Message);
+                return false;
             }
             finally
             {
@@ -499,7 +517,8 @@ namespace PrineVik
             }
             else
             {
-                string groupID = GroupHotkeyView.SelectedItem.Code;
+                // With no group selected there is no group to renumber.
+                string groupID = GroupHotkeyView.SelectedItem == null ? null : GroupHotkeyView.SelectedItem.Code;
                 PluHotkeyView.ResetDesignItems(groupID);
                 ReArrangePluInGroup(dataTableTemp, groupID, "GroupID", "Position1");
                 relationData.Merge(dataTableTemp);
@@ -641,12 +660,13 @@ namespace PrineVik
                     // placed keep their places.
                     ReArrangePluInGroupUnIncludePosition(PluData, groupCode, "GroupID", "Position1");
                 }
-                // An empty relationData is replaced by an empty table with PluData's schema. This
-                // replaces the field itself, so any earlier reference to the old table no longer
-                // sees later changes.
+                // An empty relationData is replaced by an empty table with PluData's schema, keyed
+                // on PluID as Rows.Find needs. This replaces the field itself, so any earlier
+                // reference to the old table no longer sees later changes.
                 if (relationData.Rows.Count == 0)
                 {
                     relationData = PluData.Clone();
+                    relationData.PrimaryKey = new DataColumn[] { relationData.Columns["PluID"] };
                 }
                 // Merge updates matching PluIDs by key and adds the products that are missing.
                 relationData.Merge(PluData);
@@ -739,19 +759,19 @@ namespace PrineVik
         /// <param name="e"></param>
         private void btnDownload_Click(object sender, EventArgs e)
         {
+            string sOutputPath = string.Empty;
             try
             {
                 UIUtility.Waiting();
 
                 // A null sender saves without the success dialog, so the tables queried next
-                // reflect the edits.
-                SaveData(null);
+                // reflect the edits. Nothing is sent when the save fails.
+                if (!SaveData(null)) return;
                 DataTable plu = DataProvider.RelationModels.QueryRelation();
                 DataTable dev = DataProvider.DeviceModels.QueryRelation();
                 DataTable grp = DataProvider.GroupModels.QueryRelation();
 
                 DataConverter DataCon = new DataConverter();
-                string sOutputPath = string.Empty;
                 // The checks short-circuit, so the first failed conversion stops the others.
                 // sOutputPath is overwritten by each call, and the value from the last successful
                 // call is the directory used below.
@@ -804,14 +824,12 @@ namespace PrineVik
                     // the local tables.
                     SetViewProperty(true);
                 }
-
-                // The whole output directory is removed recursively, including the d_ files
-                // written above.
-                if (Directory.Exists(sOutputPath)) Directory.Delete(sOutputPath, true);
-
             }
             finally
             {
+                // The whole output directory is removed recursively, including the d_ files
+                // written above, also when a step failed.
+                if (Directory.Exists(sOutputPath)) Directory.Delete(sOutputPath, true);
                 UIUtility.StopWating();
             }
          

@@ -404,14 +404,24 @@ namespace PrineVik
 
         private void btnSave_Click(object sender, EventArgs e)
         {
+            // Each count must be a whole number from 1 to 32767 (Int16); otherwise a warning is
+            // shown and nothing is written or changed.
+            short count;
+            foreach (TextBox box in new TextBox[] { tbxPluRow, tbxPluColumn, tbxGroupRow, tbxGroupColumn })
+            {
+                if (!short.TryParse(box.Text.Trim(), out count) || count <= 0)
+                {
+                    DialogBox.Show(SystemProperties.TranslateData["Input int num"], SystemProperties.TranslateData["Warn"]);
+                    return;
+                }
+            }
             // The profile is written every time Save is pressed, even when no value differs from
             // the current counts.
             ProfileService.SetValue("LayoutSetting", "PluRow", tbxPluRow.Text.Trim());
             ProfileService.SetValue("LayoutSetting", "PluColumn", tbxPluColumn.Text.Trim());
             ProfileService.SetValue("LayoutSetting", "GroupRow", tbxGroupRow.Text.Trim());
             ProfileService.SetValue("LayoutSetting", "GroupColumn", tbxGroupColumn.Text.Trim());
-            // The || chain stops at the first count that differs. Any text that Convert cannot
-            // parse as a number throws here, after the profile has already been written.
+            // The || chain stops at the first count that differs.
             if (ModifyLayout(SystemProperties.PluRowCnt, tbxPluRow.Text) || ModifyLayout(SystemProperties.PluColumnCnt, tbxPluColumn.Text) || ModifyLayout(SystemProperties.GroupRowCnt, tbxGroupRow.Text) || ModifyLayout(SystemProperties.GroupColumnCnt, tbxGroupColumn.Text))
             {
                 // All four counts are updated together once any one of them changed, so the
@@ -451,8 +461,7 @@ namespace PrineVik
 
         /// <summary>
         /// Only the PLU column box has this handler. Backspace (8) is let through, and any other
-        /// key that is not a single digit shows a warning. The key is not cancelled, so the
-        /// character is still entered.
+        /// key that is not a single digit shows a warning and is not entered.
         /// </summary>
         private void tbxPluColumn_KeyPress(object sender, KeyPressEventArgs e)
         {
@@ -466,6 +475,7 @@ namespace PrineVik
             }
             catch
             {
+                e.Handled = true;
                 DialogBox.Show(SystemProperties.TranslateData["Input int num"],SystemProperties.TranslateData["Warn"]);
             }
 

@@ -110,6 +110,20 @@ namespace HotKeyEditor.Tests
         }
 
         [Fact]
+        public void RearrangePluOfTheCurrentGroupWithNoGroupSelectedChangesNothing()
+        {
+            WithMain((main, groups, plus) =>
+            {
+                groups.ResetDesignItems(string.Empty);
+                Choose(1);
+                Choose(0);
+                Reply(true);
+                Press(main, "btnRearrangePlu");
+                Assert.Equal("101@4 102@7", Positions(Ui.Field<DataTable>(main, "relationData"), "PluID", "Position1"));
+            }, Ui.TWO_GROUPS, FOUR_PLUS, "insert into CurCommTb_Relation values(101,1,1,0,4,0,''),(102,1,1,0,7,0,'')");
+        }
+
+        [Fact]
         public void GeneratePluHotkeyPlacesUnplacedPlusInFreeCellsAndKeepsPlacedAndMovedOnes()
         {
             WithMain((main, groups, plus) =>
@@ -187,6 +201,46 @@ namespace HotKeyEditor.Tests
         }
 
         [Fact]
+        public void LayoutSettingsRefuseAnEmptyOrTooLargeCountAndWriteNothing()
+        {
+            try
+            {
+                string messages = "";
+                WithMain((main, groups, plus) =>
+                {
+                    Ui.Answer<LayoutSetting>(form =>
+                    {
+                        try
+                        {
+                            foreach (string text in new[] { "", "40000" })
+                            {
+                                Ui.Field<TextBox>(form, "tbxPluRow").Text = "4";
+                                Ui.Field<TextBox>(form, "tbxGroupColumn").Text = text;
+                                Ui.Answer<DialogBox>(box => { messages += box.Message + ";"; Ui.Click(Ui.Find(box, c => c.Name == "OK")); });
+                                Ui.Click(Ui.Field<ImageButton>(form, "btnSave"));
+                            }
+                        }
+                        finally
+                        {
+                            Ui.Click(Ui.Field<ImageButton>(form, "btnExit"));
+                        }
+                    });
+                    Press(main, "btnLayoutSetting");
+                    Assert.Equal(30, plus.Controls.Count);
+                });
+                string warning = SystemProperties.TranslateData["Input int num"];
+                Assert.Equal(warning + ";" + warning + ";", messages);
+                Assert.False(ProfileService.HasSection("LayoutSetting"));
+                Assert.Equal(5, SystemProperties.PluRowCnt);
+            }
+            finally
+            {
+                ProfileService.RemoveSection("LayoutSetting");
+                SystemProperties.Initialize();
+            }
+        }
+
+        [Fact]
         public void WithTheFirstGroupCellBlankThePluGridShowsBlankCellsAndTakesANewLayoutAtOnce()
         {
             try
@@ -244,15 +298,21 @@ namespace HotKeyEditor.Tests
         }
 
         [Fact]
-        public void ExitClosesTheWindow()
+        public void ExitClosesTheWindowAndDropsTheUnsavedMovesOnly()
         {
             WithMain((main, groups, plus) =>
             {
                 main.Show();
+                Mouse.Drag(plus, 2, 9);
+                Ui.Call(main, "SaveData", new object[] { null });
+                Mouse.Drag(plus, 0, 4);
                 Press(main, "btnExit");
                 Assert.False(main.Visible);
                 Assert.Equal(DialogResult.Cancel, main.DialogResult);
-            }, Ui.TWO_GROUPS);
+                Assert.Equal("101@1 102@10", Positions(Ui.Field<DataTable>(main, "relationData"), "PluID", "Position1"));
+                Assert.Equal("101", plus[0].Code);
+                Assert.Null(plus[4].Code);
+            }, Ui.TWO_GROUPS, Ui.THREE_PLUS, Ui.TWO_PLACED);
         }
     }
 }
