@@ -1,11 +1,14 @@
 using System;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using PrineVik.Core;
 using PrineVik.UI;
+using Wisdor.Windows.Controls;
 using Xunit;
 
 namespace HotKeyEditor.Tests
@@ -133,6 +136,50 @@ namespace HotKeyEditor.Tests
                 Assert.Equal("Keep,Discard,Back", texts);
                 Assert.Equal(answer.Item2, result);
             }
+            // A later plain YesNoCancel shows the translated texts again.
+            string plainTexts = null;
+            Ui.Run(() =>
+            {
+                Ui.Answer<DialogBox>(box =>
+                {
+                    plainTexts = string.Join(",", Ui.Find(box, c => c.Name == "OK").Parent.Controls.Cast<Control>().Select(c => c.Text));
+                    Ui.Click(Ui.Find(box, c => c.Name == "Cancel"));
+                });
+                DialogBox.Show("Save?", "Question", MessageBoxButtons.YesNoCancel);
+            });
+            Assert.Equal(string.Join(",", new[] { "Yes", "No", "Cancel_dll" }.Select(k => SystemProperties.TranslateData[k])), plainTexts);
+        }
+
+        [Fact]
+        public void RetryCancelDialogReturnsRetryForItsFirstButton()
+        {
+            DialogResult result = DialogResult.None;
+            Ui.Run(() =>
+            {
+                Ui.Answer<DialogBox>(box => Ui.Click(Ui.Find(box, c => c.Name == "OK")));
+                result = DialogBox.Show("Register not found", "Sync", MessageBoxButtons.RetryCancel);
+            });
+            Assert.Equal(DialogResult.Retry, result);
+        }
+
+        [Fact]
+        public void ButtonStyleTakesTheImageOfItsTypeFromBesideTheExe()
+        {
+            string file = IOUtility.GetApplicationFilePath("ok.png");
+            using (Bitmap bitmap = new Bitmap(8, 8)) bitmap.Save(file, ImageFormat.Png);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    ImageButton button = new ImageButton { Text = "OK" };
+                    PrineVik.Core.Services.ThemeService.Theme.ApplyButtonStyle(button, "OK");
+                    Assert.Equal(8, button.Image.Width);
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
@@ -152,6 +199,30 @@ namespace HotKeyEditor.Tests
             table.Rows.Add(2, "Food");
             table.Rows.Add(3, "Fruit");
             return table;
+        }
+
+        [Fact]
+        public void DataSelectButtonListPaintsARowWithANullNumberBlank()
+        {
+            DataTable groups = Groups();
+            groups.Rows.Add(DBNull.Value, "New");
+            Exception error = null;
+            Ui.Run(() =>
+            {
+                Ui.Answer<DataSelect>(form =>
+                {
+                    Control item = Ui.Find(form, c => c is DataSelect.DataControl && ((DataSelect.DataControl)c).Index == 3);
+                    using (Bitmap bitmap = new Bitmap(item.Width, item.Height))
+                    using (Graphics g = Graphics.FromImage(bitmap))
+                    {
+                        try { Ui.CallOn(item.GetType(), item, "OnPaint", new PaintEventArgs(g, item.ClientRectangle)); }
+                        catch (Exception ex) { error = ex; }
+                    }
+                    ClickItem(form, 4);
+                });
+                DataSelect.SelectData("Group", groups, Styles());
+            });
+            Assert.Null(error);
         }
 
         private static DataSelect.ColumnStyleCollection Styles()

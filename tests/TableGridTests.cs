@@ -98,18 +98,22 @@ namespace HotKeyEditor.Tests
         public void ShowDataShowsTheTableWithOneExitButton()
         {
             int buttons = 0, rows = 0;
+            Color back = Color.Empty;
             Ui.Run(() =>
             {
                 Ui.Answer<DataSelect>(form =>
                 {
                     buttons = form.Controls.OfType<ImageButton>().Count();
                     rows = ((DataTable)Ui.Field<DataGridEx>(form, "dataGrid").DataSource).Rows.Count;
+                    back = Ui.Field<DataGridEx>(form, "dataGrid").BackColor;
                     ClickButton(form, "Exit_dll");
                 });
                 DataSelect.ShowData("Items", 500, 400, Table(), Headers, Mappings, Widths, Alignments);
             });
             Assert.Equal(1, buttons);
             Assert.Equal(5, rows);
+            // The grid below its rows shows the theme's grid colour, not black.
+            Assert.Equal(PrineVik.Core.Services.ThemeService.Theme.Grid.GridBackColor, back);
         }
 
         [Fact]
@@ -138,10 +142,44 @@ namespace HotKeyEditor.Tests
         {
             Assert.Equal("Yes", DataGridExFormattedTextBoxColumn.GetColumnText(1, typeof(bool), null));
             Assert.Equal("No", DataGridExFormattedTextBoxColumn.GetColumnText(false, typeof(bool), null));
-            Assert.Equal(1.5m.ToString(), DataGridExFormattedTextBoxColumn.GetColumnText(1.50, typeof(double), null));
+            Assert.Equal(1.5m.ToString("N"), DataGridExFormattedTextBoxColumn.GetColumnText(1.50, typeof(double), null));
+            Assert.Equal(1234.5m.ToString("N3"), DataGridExFormattedTextBoxColumn.GetColumnText(1234.5m, typeof(decimal), "N3"));
+            Assert.Equal(2m.ToString("C"), DataGridExFormattedTextBoxColumn.GetColumnText(2, typeof(int), "C"));
             Assert.Equal(new DateTime(2026, 1, 2).ToString(), DataGridExFormattedTextBoxColumn.GetColumnText(new DateTime(2026, 1, 2), typeof(DateTime), null));
+            Assert.Equal(new DateTime(2026, 1, 2).ToString("d"), DataGridExFormattedTextBoxColumn.GetColumnText(new DateTime(2026, 1, 2, 9, 30, 0), typeof(DateTime), "d"));
+            Assert.Equal(new DateTime(2026, 1, 2, 9, 30, 0).ToString("t"), DataGridExFormattedTextBoxColumn.GetColumnText(new DateTime(2026, 1, 2, 9, 30, 0), typeof(DateTime), "t"));
             Assert.Equal("", DataGridExFormattedTextBoxColumn.GetColumnText(DBNull.Value, typeof(int), "N"));
             Assert.Equal("abc", DataGridExFormattedTextBoxColumn.GetColumnText("abc", typeof(string), "N"));
+        }
+
+        public class Entry
+        {
+            public string State;
+        }
+
+        private class TextColumn : DataGridExFormattedTextBoxColumn
+        {
+            public readonly List<string> Texts = new List<string>();
+
+            protected override void Paint(Graphics g, Rectangle bounds, string text, int rowNum)
+            {
+                Texts.Add(text);
+            }
+        }
+
+        [Fact]
+        public void UnboundItemWithANullFieldPaintsBlankBesideItsValueMappings()
+        {
+            DataGridEx grid = new DataGridEx();
+            TextColumn column = new TextColumn { MappingName = "State" };
+            column.ValueTextMappings = new Dictionary<object, string> { { "A", "Active" } };
+            grid.ColumnStyles.Add(column);
+            List<Entry> entries = new List<Entry> { new Entry { State = "A" }, new Entry() };
+            grid.DataSource = entries;
+            CurrencyManager source = (CurrencyManager)grid.BindingContext[entries];
+            column.Paint(null, Rectangle.Empty, source, 0);
+            column.Paint(null, Rectangle.Empty, source, 1);
+            Assert.Equal(new[] { "Active", "" }, column.Texts);
         }
     }
 }

@@ -74,7 +74,7 @@ namespace PrineVik.UI
                 }
 
                 //根据映射关系确定要显示的文本
-                if (ValueTextMappings != null && ValueTextMappings.ContainsKey(dataValue))
+                if (ValueTextMappings != null && dataValue != null && ValueTextMappings.ContainsKey(dataValue))
                 {
                     s = valueTextMappings[dataValue];
                 }
@@ -175,12 +175,12 @@ namespace PrineVik.UI
                         case "N1":
                         case "N2":
                         case "N3":
-                            // The N and C codes only pick this branch; the value is not formatted
-                            // with them, so 1.5 shows as "1.5".
-                            s = Convert.ToDecimal(objValue).ToString();
+                            // The value is formatted with the code, so 1.5 with "N2" shows as
+                            // "1.50".
+                            s = Convert.ToDecimal(objValue).ToString(formatString);
                             break;
                         case "C":
-                            s = Convert.ToDecimal(objValue).ToString();
+                            s = Convert.ToDecimal(objValue).ToString(formatString);
                             break;
                         case "D":
                         case "d":
@@ -192,9 +192,9 @@ namespace PrineVik.UI
                         case "t":
                         case "G":
                         case "g":
-                            // The date codes likewise use the default DateTime ToString, whatever
-                            // code was given.
-                            s = Convert.ToDateTime(objValue).ToString();
+                            // The date codes likewise format with the code given, "d" giving the
+                            // short date.
+                            s = Convert.ToDateTime(objValue).ToString(formatString);
                             break;
                         case BOOLEAN_FORMAT:
                             s = UnboxingUtility.Unbox(objValue, false) ? "Yes" : "No";

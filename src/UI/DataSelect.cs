@@ -141,11 +141,11 @@ namespace PrineVik.UI
 
 								string text = String.Empty;
 								// The cell is turned into a string first and then parsed for the
-								// Number, Currency and DateTime formats; text that does not parse
-								// throws during painting.
+								// Number, Currency and DateTime formats; an empty cell (a null) is
+								// shown blank, text that does not parse throws during painting.
 								object obj = this.dataSelect.DataTable.Rows[this.index][style.Field].ToString();
 
-								switch (style.Format)
+								switch (((string)obj).Length == 0 ? ColumnStyleFormat.Text : style.Format)
 								{
 									case ColumnStyleFormat.Number:
 										text = Convert.ToDecimal(obj).ToString();
@@ -180,6 +180,7 @@ namespace PrineVik.UI
 							break;
 					}
 				}
+				format.Dispose();
 				
 				// The row matching selectedIndex gets a 4-pixel border; SelectData(caption, data,
 				// defaultSelectIndex) uses this to highlight a preset choice.
@@ -299,7 +300,7 @@ namespace PrineVik.UI
 			{
 				set
 				{
-					this.isStop = true;
+					this.isStop = value;
 				}
 				get
 				{
@@ -426,8 +427,8 @@ namespace PrineVik.UI
 			int[] columnWidths,
 			DataGridExContentAlignment[] columnAlignments)
 		{
-			// AcceptEmptyResult and isShow are static, so a value set here stays in effect for
-			// every later dialog until another entry point sets it again.
+			// AcceptEmptyResult and isShow are static; AcceptEmptyResult holds for the next
+			// dialog only, which clears it when it closes.
 			AcceptEmptyResult = true;
 
 			// isShow makes LoadGrid show a single exit button instead of OK and Cancel; it is
@@ -570,6 +571,7 @@ namespace PrineVik.UI
 				form.multiSelect = multiSelect;
 
 				DialogResult result = form.ShowDialog();
+				AcceptEmptyResult = false;
 
 				if (result == DialogResult.Cancel)
 					return null;

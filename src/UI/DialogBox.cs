@@ -255,9 +255,11 @@ namespace PrineVik.UI
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, int countDown, DialogResult defaultDialogResult)
         {
             // Each GetInstance call returns the same object, so these assignments all configure
-            // the one shared dialog before it is shown.
+            // the one shared dialog before it is shown. Custom labels of an earlier call are
+            // dropped, so YesNoCancel shows the translated texts.
             GetInstance().Message = text;
             GetInstance().Text = caption;
+            GetInstance().buttonText1 = GetInstance().buttonText2 = GetInstance().buttonText3 = null;
             GetInstance().InitButton(buttons);
             // CountDown is set after InitButton so the timer starts only once the buttons and size
             // are final.
@@ -282,8 +284,7 @@ namespace PrineVik.UI
         {
             GetInstance().Message = text;
             GetInstance().Text = caption;
-            // These custom labels stay on the shared instance; a later YesNoCancel call from
-            // another overload would reuse them unless overwritten.
+            // These custom labels stay on the shared instance until another overload clears them.
             GetInstance().buttonText1 = buttonText1;
             GetInstance().buttonText2 = buttonText2;
             GetInstance().buttonText3 = buttonText3;
@@ -331,8 +332,9 @@ namespace PrineVik.UI
         {
             // Add new controls
             messageBoxButtons = buttons;
-            // Old buttons are removed before rebuilding, so each call shows only the buttons for
+            // Old buttons are released before rebuilding, so each call shows only the buttons for
             // the requested set.
+            for (int i = pnlButton.Controls.Count - 1; i >= 0; i--) pnlButton.Controls[i].Dispose();
             pnlButton.Controls.Clear();
 
             ImageButton button = NewButton();
@@ -606,8 +608,8 @@ namespace PrineVik.UI
 
         private void okButton_Click(object sender, EventArgs e)
         {
-            // For YesNo and YesNoCancel only DialogResult is set; in a modal form setting it ends
-            // the dialog, so Close is needed only in the other branch.
+            // For YesNo, YesNoCancel and RetryCancel only DialogResult is set; in a modal form
+            // setting it ends the dialog, so Close is needed only in the other branch.
             if (this.messageBoxButtons == MessageBoxButtons.YesNo)
             {
                 this.DialogResult = DialogResult.Yes;
@@ -615,6 +617,10 @@ namespace PrineVik.UI
             else if (this.messageBoxButtons == MessageBoxButtons.YesNoCancel)
             {
                 this.DialogResult = DialogResult.Yes;
+            }
+            else if (this.messageBoxButtons == MessageBoxButtons.RetryCancel)
+            {
+                this.DialogResult = DialogResult.Retry;
             }
             else
             {
@@ -625,8 +631,8 @@ namespace PrineVik.UI
 
         private void noButton_Click(object sender, EventArgs e)
         {
-            // The No button exists only in YesNoCancel, so other modes ignore this handler.
-            if (this.messageBoxButtons == MessageBoxButtons.YesNoCancel)
+            // The N key answers No in YesNo and YesNoCancel; other modes ignore this handler.
+            if (this.messageBoxButtons == MessageBoxButtons.YesNoCancel || this.messageBoxButtons == MessageBoxButtons.YesNo)
             {
                 this.DialogResult = DialogResult.No;
             }
