@@ -136,7 +136,7 @@ namespace HotKeyEditor.Tests
         {
             Ui.NewDatabase();
             int threads = System.Diagnostics.Process.GetCurrentProcess().Threads.Count;
-            _Text_DataAccessService.TestMultiThread();
+            _Test_DataAccessService.TestMultiThread();
             DateTime end = DateTime.Now.AddSeconds(60);
             // The threads go on to an update and a query after their insert; they must be done
             // before the next test replaces the database.

@@ -6,7 +6,7 @@ namespace PrineVik.Core.Services
     /// <summary>
     /// DataAccessService测试类
     /// </summary>
-    public class _Text_DataAccessService
+    public class _Test_DataAccessService
     {
         /// <summary>
         /// All 1000 threads are created before any is started, so they contend on the data layer
