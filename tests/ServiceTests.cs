@@ -46,7 +46,7 @@ namespace HotKeyEditor.Tests
                 ProfileService.ClearCache();
                 Assert.True(ProfileService.HasProfile());
                 Assert.Equal(5, ProfileService.GetValue(SECTION, "Int", 0));
-                Assert.Equal("5", ProfileService.NOProfile.GetDataSet().Tables[SECTION].Select("Name='Int'")[0]["Value"]);
+                Assert.Equal("5", ProfileService.Profile.GetDataSet().Tables[SECTION].Select("Name='Int'")[0]["Value"]);
 
                 new ProfileService().RemoveEntry(SECTION, "Int");
                 Assert.False(ProfileService.HasEntry(SECTION, "Int"));

@@ -18,7 +18,7 @@ namespace PrineVik.Core
         /// <summary>
         /// Reference to the described profile
         /// </summary>
-        public static Profile NOProfile
+        public static Profile Profile
         {
             get
             {
@@ -38,12 +38,12 @@ namespace PrineVik.Core
 
         public static void DataSet()
         {
-            NOProfile.GetDataSet();
+            Profile.GetDataSet();
         }
 
         public static void ClearCache()
         {
-            NOProfile.ClearCache();
+            Profile.ClearCache();
         }
 
         /// <summary>
@@ -61,34 +61,34 @@ namespace PrineVik.Core
         /// </summary>
         public static void BeginTransaction()
         {
-            NOProfile.BeginTransaction();
+            Profile.BeginTransaction();
         }
 
         public static void CommitTransaction()
         {
-            NOProfile.CommitTransaction();
+            Profile.CommitTransaction();
         }
 
         public static void RollbackTransaction()
         {
-            NOProfile.RollbackTransaction();
+            Profile.RollbackTransaction();
         }
         /// <summary>
         /// Unlike the other members this one is not static, so it needs a ProfileService instance.
         /// </summary>
         public void RemoveEntry(string section, string entry)
         {
-            NOProfile.RemoveEntry(section, entry);
+            Profile.RemoveEntry(section, entry);
         }
 
         public static void RemoveSection(string section)
         {
-            NOProfile.RemoveSection(section);
+            Profile.RemoveSection(section);
         }
 
         public static object GetValue(string section, string entry)
         {
-            return NOProfile.GetValue(section, entry);
+            return Profile.GetValue(section, entry);
         }
 
         /// <summary>
@@ -97,55 +97,55 @@ namespace PrineVik.Core
         /// </summary>
         public static bool GetValue(string section, string entry, bool defaultValue)
         {
-            return NOProfile.GetValue(section, entry, defaultValue);
+            return Profile.GetValue(section, entry, defaultValue);
         }
         public static DateTime GetValue(string section, string entry, DateTime defaultValue)
         {
-            return NOProfile.GetValue(section, entry, defaultValue);
+            return Profile.GetValue(section, entry, defaultValue);
         }
 
         public static decimal GetValue(string section, string entry, decimal defaultValue)
         {
-            return NOProfile.GetValue(section, entry, defaultValue);
+            return Profile.GetValue(section, entry, defaultValue);
         }
 
         public static double GetValue(string section, string entry, double defaultValue)
         {
-            return NOProfile.GetValue(section, entry, defaultValue);
+            return Profile.GetValue(section, entry, defaultValue);
         }
 
         public static int GetValue(string section, string entry, int defaultValue)
         {
-            return NOProfile.GetValue(section, entry, defaultValue);
+            return Profile.GetValue(section, entry, defaultValue);
         }
         public static short GetValue(string section, string entry, Int16 defaultValue)
         {
-            return NOProfile.GetValue(section, entry, defaultValue);
+            return Profile.GetValue(section, entry, defaultValue);
         }
 
         public static string GetValue(string section, string entry, string defaultValue)
         {
-            return NOProfile.GetValue(section, entry, defaultValue);
+            return Profile.GetValue(section, entry, defaultValue);
         }
 
         public static void SetValue(string section, string entry, object value)
         {
-            NOProfile.SetValue(section, entry, value);
+            Profile.SetValue(section, entry, value);
         }
 
         public static void SetValueForcibly(string section, string entry, object value)
         {
-            NOProfile.SetValueForcibly(section, entry, value);
+            Profile.SetValueForcibly(section, entry, value);
         }
 
         public static bool HasEntry(string section, string entry)
         {
-            return NOProfile.HasEntry(section, entry);
+            return Profile.HasEntry(section, entry);
         }
 
         public static bool HasSection(string section)
         {
-            return NOProfile.HasSection(section);
+            return Profile.HasSection(section);
         }
     }
 }

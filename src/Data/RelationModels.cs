@@ -19,7 +19,7 @@ namespace PrineVik.Data
         public const string ISSHOWTOUCH2_FIELD = "IsShowTouch2";
         public const string POSITION1_FIELD = "Position1";
         public const string POSITION2_FIELD = "Position2";
-        public const string STOCKN_FIELDO = "StockNo";
+        public const string STOCKNO_FIELD = "StockNo";
 
         public RelationModels()
         {
