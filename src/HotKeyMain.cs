@@ -53,7 +53,7 @@ namespace PrineVik
         /// Native sync entry point, called with stdcall and an ANSI path.
         /// </summary>
         [DllImport(LibraryName, CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Ansi)]
-        public static extern void HotkeySync(string sDirecotryPath);
+        public static extern void HotkeySync(string sDirectoryPath);
 
         /// <summary>
         /// 建立HotKeyMain的唯一实例
@@ -443,7 +443,7 @@ namespace PrineVik
             }
             finally
             {
-                UIUtility.StopWating();
+                UIUtility.StopWaiting();
                 btnSave.Enabled = true;
             }
         }
@@ -683,7 +683,7 @@ namespace PrineVik
             }
             finally
             {
-                UIUtility.StopWating();
+                UIUtility.StopWaiting();
             }
         }
         /// <summary>
@@ -830,7 +830,7 @@ namespace PrineVik
                 // The whole output directory is removed recursively, including the d_ files
                 // written above, also when a step failed.
                 if (Directory.Exists(sOutputPath)) Directory.Delete(sOutputPath, true);
-                UIUtility.StopWating();
+                UIUtility.StopWaiting();
             }
          
         }

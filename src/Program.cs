@@ -18,7 +18,7 @@ namespace PrineVik
         {
             // Settings, translations, theme and the data connection are set up before the main
             // form is created.
-            InitialAppliction();//初始化应用程序设置
+            InitialApplication();//初始化应用程序设置
             DataProvider.Initialize();//初始化数据连接
             Application.Run(new HotKeyMain());//主程序
         }
@@ -27,7 +27,7 @@ namespace PrineVik
         /// 初始化应用程序设置
         /// 只被首次启动时调用
         /// </summary>
-        private static void InitialAppliction()
+        private static void InitialApplication()
         {
             //初始化应用
             SystemProperties.Initialize();

@@ -35,7 +35,7 @@ namespace HotKeyEditor.Tests
                 thread.IsBackground = true;
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
-                Run(() => CallOn(typeof(HotKeyMain).Assembly.GetType("PrineVik.Program"), null, "InitialAppliction"));
+                Run(() => CallOn(typeof(HotKeyMain).Assembly.GetType("PrineVik.Program"), null, "InitialApplication"));
             }
             Exception error = null;
             ManualResetEventSlim done = new ManualResetEventSlim();

@@ -13,7 +13,7 @@ namespace PrineVik.Core
         /// Written unquoted into SQL text, so a null becomes the SQL keyword null.
         /// </summary>
         public const string NULL_VALUE = "null";
-        public const string DATETIME_FORMART = "yyyy-MM-dd HH:mm:ss";
+        public const string DATETIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
 
         public static readonly DateTime MIN_DATE = new DateTime(1900, 1, 1);
 
@@ -60,7 +60,7 @@ namespace PrineVik.Core
 
         public static string QuoteDate(DateTime datetime)
         {
-            return QuoteString(datetime.ToString(DATETIME_FORMART));
+            return QuoteString(datetime.ToString(DATETIME_FORMAT));
         }
 
         public static string QuoteBoolean(bool boolValue)

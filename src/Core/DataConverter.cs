@@ -17,7 +17,7 @@ namespace PrineVik.Core
         /// <summary>
         /// 将查询数据导出到文本文件
         /// </summary>
-        public bool SaveDataTableToFile(DataTable data, string fileName, out string sDirecotryPath)
+        public bool SaveDataTableToFile(DataTable data, string fileName, out string sDirectoryPath)
         {
             // The temp folder sits beside the parent of the current working directory, not beside
             // the application, and is created when missing. The folder path is handed back before
@@ -27,7 +27,7 @@ namespace PrineVik.Core
             {
                 Directory.CreateDirectory(dirPath);
             }
-            sDirecotryPath = dirPath;
+            sDirectoryPath = dirPath;
             dirPath = dirPath + "\\" + fileName; 
 
             bool bRet = true;
@@ -67,14 +67,14 @@ namespace PrineVik.Core
         /// <summary>
         /// 将翻译数据导出到文本文件
         /// </summary>
-        public bool SaveLanguageToFile(string fileName, out string sDirecotryPath)
+        public bool SaveLanguageToFile(string fileName, out string sDirectoryPath)
         {
             string dirPath = Path.GetFullPath("..") + "\\temp";
             if (!Directory.Exists(dirPath))
             {
                 Directory.CreateDirectory(dirPath);
             }
-            sDirecotryPath = dirPath;
+            sDirectoryPath = dirPath;
             dirPath = dirPath + "\\" + fileName;
 
             bool bRet = true;
@@ -174,12 +174,12 @@ namespace PrineVik.Core
                     sbSql.Remove(sbSql.Length - 1, 1);
                     sbSql.Append(") values");
 
-                    bool isFrist = true;
+                    bool isFirst = true;
                     foreach (string item in AllLines)
                     {
-                        if (isFrist)
+                        if (isFirst)
                         {
-                            isFrist = false;
+                            isFirst = false;
                             continue;
                         }
                         // Lines that are empty once the leftover \n is removed are skipped,

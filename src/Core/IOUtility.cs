@@ -13,7 +13,7 @@ namespace PrineVik.Core
     public static class IOUtility
     {
         /// <summary>
-        /// Set only by TrunOffIO and never reset in this class.
+        /// Set only by TurnOffIO and never reset in this class.
         /// </summary>
         public static bool IO_OFF = false;
 
@@ -141,12 +141,12 @@ namespace PrineVik.Core
             }
         }
 
-        public static Image GetStreamImageFromFile(string filePaht)
+        public static Image GetStreamImageFromFile(string filePath)
         {
             // A missing file gives null rather than an exception.
-            if (!File.Exists(filePaht))
+            if (!File.Exists(filePath))
                 return null;
-            using (FileStream fs_original = new FileStream(filePaht, FileMode.Open, FileAccess.Read, FileShare.Read))
+            using (FileStream fs_original = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 byte[] imgBytesIn = new byte[fs_original.Length];
                 fs_original.Read(imgBytesIn, 0, imgBytesIn.Length);
@@ -279,7 +279,7 @@ namespace PrineVik.Core
             return folderPath;
         }
 
-        public static void TrunOffIO()
+        public static void TurnOffIO()
         {
             IO_OFF = true;
         }

@@ -369,7 +369,7 @@ namespace PrineVik.Core
 		/// <summary>
 		/// 结束等待框
 		/// </summary>
-		public static void StopWating()
+		public static void StopWaiting()
 		{
 			// This must match the branch Waiting took, which depends on whether image is set.
 			if (image != null)

@@ -729,12 +729,12 @@ namespace PrineVik.UI
 
 			// This is the space under the panel, kept as it is when the form is resized; for
 			// example, form height 500 with the panel bottom at 363 keeps 137.
-			int diwStop = this.Height - this.pnlContent.Bottom;
+			int bottomSpace = this.Height - this.pnlContent.Bottom;
 
 			this.Size = new System.Drawing.Size(width, height);
 			// The panel fills the width minus its left margin on both sides, and also leaves
 			// BUTTON_MARGIN above the bottom strip.
-			this.pnlContent.Size = new System.Drawing.Size(this.Width - left * 2, this.Height - top - diwStop - BUTTON_MARGIN);
+			this.pnlContent.Size = new System.Drawing.Size(this.Width - left * 2, this.Height - top - bottomSpace - BUTTON_MARGIN);
 
 		}
 

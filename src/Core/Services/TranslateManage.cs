@@ -28,7 +28,7 @@ namespace PrineVik.Core.Services {
         // 组别重排
         public const string REAR_ALL_PLU_KEY = "Rearrange all plu";
         // 重排全部单品
-        public const string  REAR_CONDITOIN_KEY= "Rearrangement Condition";
+        public const string  REAR_CONDITION_KEY= "Rearrangement Condition";
         // 重排条件
         public const string  REAR_BY_NUMBER_KEY= "Rearrange Number";
         // 按编号重排
@@ -164,7 +164,7 @@ namespace PrineVik.Core.Services {
                 // language.
                 SystemProperties.TranslateData.Add(HOTKEY_EDITOR_KEY, "热键编辑器");
                 SystemProperties.TranslateData.Add(CATEGORY_REO_KEY, "重组类别");
-                SystemProperties.TranslateData.Add(REAR_CONDITOIN_KEY, "请选择重排条件");
+                SystemProperties.TranslateData.Add(REAR_CONDITION_KEY, "请选择重排条件");
                 SystemProperties.TranslateData.Add(REAR_BY_NUMBER_KEY, "按编号重排");
                 SystemProperties.TranslateData.Add(REAR_BY_NAME_KEY, "按名称重排");
                 SystemProperties.TranslateData.Add(CANCEL_KEY, "取消");
@@ -226,7 +226,7 @@ namespace PrineVik.Core.Services {
                 // fills the table. Any new language needs both an enum member and a branch here.
                 SystemProperties.TranslateData.Add(HOTKEY_EDITOR_KEY,HOTKEY_EDITOR_KEY);
                 SystemProperties.TranslateData.Add(CATEGORY_REO_KEY,CATEGORY_REO_KEY);
-                SystemProperties.TranslateData.Add(REAR_CONDITOIN_KEY,"Please select the rearrangement condition");
+                SystemProperties.TranslateData.Add(REAR_CONDITION_KEY,"Please select the rearrangement condition");
                 SystemProperties.TranslateData.Add(REAR_BY_NUMBER_KEY,"Rearrange by Number");
                 SystemProperties.TranslateData.Add(REAR_BY_NAME_KEY,"Rearrange by Name");
                 SystemProperties.TranslateData.Add(CANCEL_KEY,"Cancel");
