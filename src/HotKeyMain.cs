@@ -356,11 +356,8 @@ namespace PrineVik
             string groupID = GroupHotkeyView.SelectedItem.Code;
 
             if (string.IsNullOrEmpty(groupID)) return;
-            // QuoteString prepares the code for use in a filter string. The page is then reset so
-            // the PLU view reloads from page 1 for the new group; stepping through page 0 makes
-            // the assignment of 1 a change even when page 1 is already shown.
-            groupID = DBUtility.QuoteString(groupID);
-
+            // The page is reset so the PLU view reloads from page 1 for the new group; stepping
+            // through page 0 makes the assignment of 1 a change even when page 1 is already shown.
             PluHotkeyView.PageIndex = 0;
             PluHotkeyView.PageIndex = 1;
         }

@@ -297,8 +297,7 @@ namespace PrineVik.Core
             }
             else if (type == typeof(decimal) ||
                 type == typeof(float) || type == typeof(double) ||
-                type == typeof(int) || type == typeof(short) || type == typeof(long) ||
-                type == typeof(short) || type == typeof(long))
+                type == typeof(int) || type == typeof(short) || type == typeof(long))
             {
                 // A comma decimal separator from the current culture is turned into a dot so SQL
                 // reads it as a number, e.g. 3,5 becomes 3.5.

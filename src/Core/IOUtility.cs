@@ -153,8 +153,7 @@ namespace PrineVik.Core
                 // The stream stays open: the Bitmap reads it again when saved or when its frames
                 // are reached, and it is collected with the Bitmap.
                 MemoryStream ms_original = new MemoryStream(imgBytesIn);
-                Bitmap iamge = new Bitmap(ms_original);
-                return iamge;
+                return new Bitmap(ms_original);
             }
         }
 

@@ -101,8 +101,7 @@ namespace PrineVik.Data
             // keyList is ignored; this always reads every product.
             try
             {
-                DataTable dt = null;
-                dt = DataAccessService.ExecuteDataTable(sql);
+                DataTable dt = DataAccessService.ExecuteDataTable(sql);
                 // The query renames ID to PluID, so the key set in the constructor names PluID.
                 CreatePrimaryKey(dt);
                 return dt;

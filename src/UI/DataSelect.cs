@@ -143,21 +143,21 @@ namespace PrineVik.UI
 								// The cell is turned into a string first and then parsed for the
 								// Number, Currency and DateTime formats; an empty cell (a null) is
 								// shown blank, text that does not parse throws during painting.
-								object obj = this.dataSelect.DataTable.Rows[this.index][style.Field].ToString();
+								string cellText = this.dataSelect.DataTable.Rows[this.index][style.Field].ToString();
 
-								switch (((string)obj).Length == 0 ? ColumnStyleFormat.Text : style.Format)
+								switch (cellText.Length == 0 ? ColumnStyleFormat.Text : style.Format)
 								{
 									case ColumnStyleFormat.Number:
-										text = Convert.ToDecimal(obj).ToString();
+										text = Convert.ToDecimal(cellText).ToString();
 										break;
 									case ColumnStyleFormat.Currency:
-										text = Convert.ToDecimal(obj).ToString();
+										text = Convert.ToDecimal(cellText).ToString();
 										break;
 									case ColumnStyleFormat.DateTime:
-										text = Convert.ToDateTime(obj).ToString();
+										text = Convert.ToDateTime(cellText).ToString();
 										break;
 									default:
-										text = obj.ToString();
+										text = cellText;
 										break;
 								}
 
