@@ -622,7 +622,7 @@ namespace PrineVik.Core
 				//添加到数据表格控件中
 				dataGrid.ColumnStyles.Add(selectionColumnStyle);
 				//积累宽度
-				unionWidth += 48;
+				unionWidth += selectionColumnStyle.Width;
 				//减去已占用的部分
 				describableAreaWidth -= selectionColumnStyle.Width;
 			}
@@ -985,7 +985,7 @@ namespace PrineVik.Core
 				//添加到数据表格控件中
 				dataGrid.ColumnStyles.Add(selectionColumnStyle);
 				//积累宽度
-				unionWidth += 48;
+				unionWidth += selectionColumnStyle.Width;
 				//减去已占用的部分
 				describableAreaWidth -= selectionColumnStyle.Width;
 			}

@@ -48,7 +48,7 @@ namespace PrineVik.Core.Services
             set { fontName = value; }
         }
 
-        public Color backColor = Color.FromArgb(192, 210, 234);
+        public Color backColor = Color.FromArgb(ThemeService.DEFAULT_BACKGROUND_ARGB);
         public Color BackColor
         {
             get { return backColor; }
@@ -76,7 +76,7 @@ namespace PrineVik.Core.Services
             set { accentForeColor = value; }
         }
 
-        public Color borderColor = ControlPaintEx.Dark(Color.FromArgb(192, 210, 234));
+        public Color borderColor = ControlPaintEx.Dark(Color.FromArgb(ThemeService.DEFAULT_BACKGROUND_ARGB));
         public Color BorderColor
         {
             get { return borderColor; }
@@ -513,7 +513,7 @@ namespace PrineVik.Core.Services
                     // This reads the current ThemeService.Theme, not the enclosing instance. The
                     // ToArgb comparison includes alpha, so the same RGB with a different alpha
                     // counts as different.
-                    if (ThemeService.Theme.AccentColor.ToArgb() != Color.FromArgb(241, 163, 11).ToArgb())
+                    if (ThemeService.Theme.AccentColor.ToArgb() != ThemeService.DEFAULT_ACCENT_COLOR_ARGB)
                     {
                         return Color.FromArgb(255, 171, 93);
                     }
@@ -539,7 +539,7 @@ namespace PrineVik.Core.Services
         public class GridTheme
         {
             public Color GridBackColor = Color.White;
-            public Color GridLineColor = Color.FromArgb(192, 210, 234);
+            public Color GridLineColor = Color.FromArgb(ThemeService.DEFAULT_BACKGROUND_ARGB);
             public Color GridHeaderBackColor = Color.FromArgb(44, 97, 142);
             public Color GridHeaderForeColor = Color.Black;
             public Color GridAlternatingBackColor = Color.SkyBlue;
