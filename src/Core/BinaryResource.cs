@@ -1,7 +1,6 @@
 namespace PrineVik.Core
 {
     using System;
-    using System.Text;
     using System.Resources;
     using System.Globalization;
 

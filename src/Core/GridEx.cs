@@ -1,4 +1,3 @@
-using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using Wisdor.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using PrineVik.Core.Services;
 using log4net;
 using log4net.Config;
 using System;

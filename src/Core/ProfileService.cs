@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using PrineVik.Core;
 using Wisdor.Profile;
 
 

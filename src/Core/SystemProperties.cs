@@ -2,7 +2,6 @@ namespace PrineVik.Core
 {
     using System;
     using System.Collections.Generic;
-    using PrineVik.Core.Services;
 
     /// <summary>
     /// Process-wide layout and language settings. The grid sizes are 0 until Initialize runs. The

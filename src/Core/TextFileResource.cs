@@ -1,6 +1,5 @@
 namespace PrineVik.Core
 {
-    using System;
     using System.Collections.Generic;
     using System.IO;
     using System.Globalization;

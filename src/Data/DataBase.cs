@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using PrineVik.Core.Services;
 using PrineVik.Core;
-using Wisdor.DataAccess;
-using System.Data.SQLite;
 
 namespace PrineVik.Data
 {

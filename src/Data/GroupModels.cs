@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using PrineVik.Core.Services;
 using PrineVik.Core;
-using Wisdor.Windows.Controls.ItemView;
 
 namespace PrineVik.Data
 {

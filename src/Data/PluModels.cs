@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using PrineVik.Data;
 using Wisdor.DataAccess;
 using PrineVik.Core;
 using PrineVik.Core.Services;
-using Wisdor.Windows.Controls.ItemView;
 
 namespace PrineVik.Data
 {

@@ -1,5 +1,3 @@
-using System;
-
 namespace PrineVik.UI
 {
     public enum DataSelectTypes

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Wisdor.Windows.Controls;
-using System.Threading;
 using PrineVik.Core;
 
 namespace PrineVik.UI

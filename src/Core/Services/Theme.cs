@@ -1,6 +1,4 @@
 using System;
-using System.Data;
-using System.Data.SQLite;
 using System.Reflection;
 
 using System.Windows.Forms;
@@ -8,7 +6,6 @@ using System.Drawing;
 
 using Wisdor.Windows.Drawing;
 using Wisdor.Windows.Controls;
-using System.Security.Cryptography;
 
 namespace PrineVik.Core.Services
 {

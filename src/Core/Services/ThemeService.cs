@@ -1,6 +1,4 @@
-using System.Data.Common;
 using System.Windows.Forms;
-using System.Data.SqlClient;
 
 namespace PrineVik.Core.Services
 {
