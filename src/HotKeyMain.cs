@@ -639,10 +639,10 @@ namespace PrineVik
                 }
                 // Passing true makes ToTable keep only distinct rows over these columns, and the
                 // copy leaves pluData unchanged.
-                DataTable PluData = pluData.DefaultView.ToTable(true, columns);
+                DataTable pluHotkeys = pluData.DefaultView.ToTable(true, columns);
                 // pluData holds the positions of the last query; keys moved, rearranged or cleared
                 // since then hold their positions in relationData, so those are taken from it.
-                foreach (DataRow dr in PluData.Rows)
+                foreach (DataRow dr in pluHotkeys.Rows)
                 {
                     DataRow relation = relationData.Rows.Find(dr["PluID"]);
                     if (relation != null) dr["Position1"] = relation["Position1"] == DBNull.Value ? 0 : relation["Position1"];
@@ -655,18 +655,18 @@ namespace PrineVik
                     string groupCode = drGroup["ID"].ToString();
                     // Only rows at position 0 get a new position, so hotkeys that are already
                     // placed keep their places.
-                    ReArrangePluInGroupUnIncludePosition(PluData, groupCode, "GroupID", "Position1");
+                    ReArrangePluInGroupUnIncludePosition(pluHotkeys, groupCode, "GroupID", "Position1");
                 }
-                // An empty relationData is replaced by an empty table with PluData's schema, keyed
-                // on PluID as Rows.Find needs. This replaces the field itself, so any earlier
-                // reference to the old table no longer sees later changes.
+                // An empty relationData is replaced by an empty table with the schema of
+                // pluHotkeys, keyed on PluID as Rows.Find needs. This replaces the field itself, so
+                // any earlier reference to the old table no longer sees later changes.
                 if (relationData.Rows.Count == 0)
                 {
-                    relationData = PluData.Clone();
+                    relationData = pluHotkeys.Clone();
                     relationData.PrimaryKey = new DataColumn[] { relationData.Columns["PluID"] };
                 }
                 // Merge updates matching PluIDs by key and adds the products that are missing.
-                relationData.Merge(PluData);
+                relationData.Merge(pluHotkeys);
 
                 if (GroupHotkeyView.SelectedItem != null)
                 {
@@ -784,20 +784,20 @@ namespace PrineVik
                 }
                 // Old upload files are deleted before the sync, so their presence afterwards shows
                 // that this HotkeySync run produced them.
-                string ucTsData = string.Format("{0}\\{1}", sOutputPath, U_TSKDATA);
-                string ugpData = string.Format("{0}\\{1}", sOutputPath, U_GRPDATA);
-                string uoPData = string.Format("{0}\\{1}", sOutputPath, U_OPTION);
-                if (File.Exists(ucTsData))
+                string uTskFile = string.Format("{0}\\{1}", sOutputPath, U_TSKDATA);
+                string uGrpFile = string.Format("{0}\\{1}", sOutputPath, U_GRPDATA);
+                string uOptionFile = string.Format("{0}\\{1}", sOutputPath, U_OPTION);
+                if (File.Exists(uTskFile))
                 {
-                    File.Delete(ucTsData);
+                    File.Delete(uTskFile);
                 }
-                if (File.Exists(ugpData))
+                if (File.Exists(uGrpFile))
                 {
-                    File.Delete(ugpData);
+                    File.Delete(uGrpFile);
                 }
-                if (File.Exists(uoPData))
+                if (File.Exists(uOptionFile))
                 {
-                    File.Delete(uoPData);
+                    File.Delete(uOptionFile);
                 }
 
                 // The native library receives the directory as an ANSI string. It reads the d_
@@ -807,15 +807,15 @@ namespace PrineVik
 
                 // Data is read back only when both the hotkey file and the group file exist. The
                 // options file is optional.
-                if (File.Exists(ucTsData) && File.Exists(ugpData))
+                if (File.Exists(uTskFile) && File.Exists(uGrpFile))
                 {
                     Dictionary<int, Core.Services.DataAccessCommands> dic = new Dictionary<int, Core.Services.DataAccessCommands>();
-                    dic.Add(0, DataCon.ReadDataFromFile(ucTsData, PrineVik.Data.DataProvider.RelationModels.GetColumn()));
-                    dic.Add(1, DataCon.ReadDataFromFile(ugpData, DataProvider.GroupModels.GetColumn()));
+                    dic.Add(0, DataCon.ReadDataFromFile(uTskFile, PrineVik.Data.DataProvider.RelationModels.GetColumn()));
+                    dic.Add(1, DataCon.ReadDataFromFile(uGrpFile, DataProvider.GroupModels.GetColumn()));
                     DataProvider.RelationModels.SaveData(dic);
-                    if (File.Exists(uoPData))
+                    if (File.Exists(uOptionFile))
                     {
-                        SetMenuRowValue(DataCon.ReadLayoutFromFile(uoPData));
+                        SetMenuRowValue(DataCon.ReadLayoutFromFile(uOptionFile));
                     }
                     // The views are requeried because the register's data has just been saved over
                     // the local tables.
