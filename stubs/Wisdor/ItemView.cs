@@ -62,12 +62,12 @@ namespace Wisdor.Windows.Controls.ItemView
         /// </summary>
         public bool UseThemeStyle { get { return false; } }
 
-        private ItemContainerView Container { get { return Parent as ItemContainerView; } }
+        private ItemContainerView ContainerView { get { return Parent as ItemContainerView; } }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            ItemContainerView container = Container;
+            ItemContainerView container = ContainerView;
             if (container == null) return;
             ItemView target = container.GetChildAtPoint(new Point(Left + e.X, Top + e.Y)) as ItemView;
             if (container.IsDesignMode && target != null && target != this && !string.IsNullOrEmpty(Code))
@@ -81,7 +81,7 @@ namespace Wisdor.Windows.Controls.ItemView
             Graphics g = e.Graphics;
             ControlPaintEx.DrawText(g, Description, Font, ForeColor,
                 new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center }, ClientRectangle);
-            ItemContainerView container = Container;
+            ItemContainerView container = ContainerView;
             if (Selected && container != null)
                 ControlPaint.DrawBorder(g, ClientRectangle, container.BorderColor, 3, ButtonBorderStyle.Solid, container.BorderColor, 3,
                     ButtonBorderStyle.Solid, container.BorderColor, 3, ButtonBorderStyle.Solid, container.BorderColor, 3, ButtonBorderStyle.Solid);
